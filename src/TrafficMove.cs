@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class TrafficMove : MonoBehaviour
+{
+    public Transform goal;
+
+    // Use this for initialization
+    void Start ()
+	{
+
+        goal = AwakeInst.Insatnce.Cars[Global.TrainSelect].transform;
+		NavMeshAgent agent = GetComponent<NavMeshAgent> ();
+		// Set once at start, so the agent never follows later car movement.
+		agent.destination = goal.position;
+
+	}
+}
