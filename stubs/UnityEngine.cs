@@ -176,7 +176,6 @@ namespace UnityEngine
         public string tag
         {
             get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -220,7 +219,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return _parent; }
-            set { SetParent(value); }
         }
 
         public int childCount
@@ -500,9 +498,11 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             foreach (string step in new[] { "Start", "Update" })
             {
+                bool starting = step == "Start";
                 foreach (MonoBehaviour b in Active().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
                 {
-                    if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy || (step == "Start" && b.started))
+                    // Start only what has not started, Update only what has.
+                    if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy || b.started == starting)
                     {
                         continue;
                     }

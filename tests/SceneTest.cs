@@ -19,7 +19,6 @@ public abstract class SceneTest
         {
             Global.ships[i].selectedcolor = 0;
         }
-        Engine.SceneAsked = null;
     }
 
     /// <summary>
