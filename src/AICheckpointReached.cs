@@ -39,10 +39,10 @@ public class AICheckpointReached : MonoBehaviour
     {
         if (colliderAI.gameObject.tag == "Water")
         {
-            // Falling in water puts the car back on the last checkpoint it passed and clears its
-            // velocity so it does not keep its old momentum.
-            transform.position = Targets[currentCheckpoint - 1].position;
-            transform.rotation = Targets[currentCheckpoint - 1].rotation;
+            // Falling in water puts the car back on the last checkpoint it passed, the finish (last
+            // child) before a lap's first, and clears its velocity so it does not keep its old momentum.
+            transform.position = Targets[(currentCheckpoint + Targets.Length - 1) % Targets.Length].position;
+            transform.rotation = Targets[(currentCheckpoint + Targets.Length - 1) % Targets.Length].rotation;
 
             RG.velocity = new Vector3(0, 0, 0);
         }

@@ -167,11 +167,11 @@ public class TrainSelect : MonoBehaviour {
             {
                 Global.ships[i].boom = PlayerPrefs.GetFloat("Svalue" + i + j, 0);
                 Global.ships[i].damage = PlayerPrefs.GetFloat("Svalue" + i + j, 0);
-                Global.ships[i].range = PlayerPrefs.GetFloat("Svalue" + i + j, 0);
+                Global.ships[i].range = PlayerPrefs.GetFloat("Svalue" + i + 4, 0);
                 Global.ships[i].bullettime = PlayerPrefs.GetFloat("Svalue" + i + j, 0);
-                Global.ships[i].idcolor[0] = PlayerPrefs.GetInt("Svalue" + i + j +1, 0);
-                Global.ships[i].idcolor[1] = PlayerPrefs.GetInt("Svalue" + i + j +2, 0);
-                Global.ships[i].idcolor[2] = PlayerPrefs.GetInt("Svalue" + i + j +3, 0);
+                Global.ships[i].idcolor[0] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 0, Global.ships[i].idcolor[0]);
+                Global.ships[i].idcolor[1] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 1, Global.ships[i].idcolor[1]);
+                Global.ships[i].idcolor[2] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 2, Global.ships[i].idcolor[2]);
             }
         }
     }
@@ -403,6 +403,7 @@ public class TrainSelect : MonoBehaviour {
             for (int i = 0; i < sliders.Length; i++)
             {
                 buybutton[i].SetActive(true);
+                buytext[i].SetActive(true);
             }
         }
         else
@@ -420,6 +421,7 @@ public class TrainSelect : MonoBehaviour {
             if (sliders[i].value == sliders[i].maxValue)
             {
                 buybutton[i].SetActive(false);
+                buytext[i].SetActive(false);
             }
         }
 

@@ -407,7 +407,7 @@ public class tgGame : MonoBehaviour
         int lvl = PlayerPrefs.GetInt("levelCurrent");
 
         popupWin.SetActive(true);
-        if (lvl> levelMax)
+        if (lvl>= levelMax)
         {
             next.SetActive(false);
         }
@@ -426,7 +426,7 @@ public class tgGame : MonoBehaviour
             PlayerPrefs.SetInt("levelOpened", PlayerPrefs.GetInt("levelOpened")+1);
         }
 
-        if(PlayerPrefs.GetInt("levelCurrent")<=levelMax)
+        if(PlayerPrefs.GetInt("levelCurrent")<levelMax)
         {
             nextlvl.gameObject.SetActive(true);
         }
@@ -487,6 +487,7 @@ public class tgGame : MonoBehaviour
         {
            
             PlayerPrefs.SetInt("sound", 1);
+            imgSoundBtn.sprite = spSoundOn;
             AudioListener.volume = 1;
         }
         else

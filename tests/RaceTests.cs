@@ -152,6 +152,9 @@ public class RaceTests : SceneTest
         Laps(ai, 1);
         Assert.Equal(1, ai.CurrentLaps());
         Assert.Equal(0, ai.currentCheckpoint);
+        // Before a lap's first checkpoint the last one passed is the finish.
+        ai.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = GameObject.Find("Water") });
+        AssertNear(ai.Targets[Scenes.Checkpoints - 1].position, ai.transform.position);
 
         Scenes.Pass(ai, 0);
         Scenes.Pass(ai, 1);
@@ -184,6 +187,7 @@ public class RaceTests : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("levelOpened"));
         Assert.Equal("User Win", LANRIDORFlurry.Instance.lastEvent);
         Assert.Equal(1, GameObject.Find("GBNHZshow").GetComponent<GBNHZshow>().shown);
+        Assert.True(tgGame.Instance.nextlvl.gameObject.activeSelf);
 
         Laps(player, 1);
         Assert.Equal(1000, PlayerPrefs.GetInt("Score"));
@@ -191,6 +195,13 @@ public class RaceTests : SceneTest
         tgGame.Instance.scoresOnCurrentLevel = 70;
         tgGame.Instance.Save();
         Assert.Equal(70, PlayerPrefs.GetInt("scores"));
+
+        // The last level offers no next one.
+        Race(6);
+        Laps(CheckpointReached.Instance, 3);
+        Assert.True(tgGame.Instance.popupWin.activeSelf);
+        Assert.False(tgGame.Instance.next.activeSelf);
+        Assert.False(tgGame.Instance.nextlvl.gameObject.activeSelf);
     }
 
     [Fact]

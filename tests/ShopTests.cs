@@ -146,11 +146,15 @@ public class ShopTests : SceneTest
     {
         TrainSelect shop = Shop(0);
         PlayerPrefs.SetFloat("Svalue43", 7);
+        PlayerPrefs.SetFloat("Svalue44", 3);
+        PlayerPrefs.SetFloat("Svalue152", 1);
 
         shop.SaveLocalData();
 
         Assert.Equal(7, Global.ships[4].boom);
-        Assert.Equal(7, Global.ships[4].range);
+        Assert.Equal(3, Global.ships[4].range);
+        Assert.Equal(new[] { 1, 0, 1 }, Global.ships[1].idcolor);
         Assert.Equal(1, Global.ships[0].boom);
+        Assert.Equal(new[] { 1, 0, 0 }, Global.ships[0].idcolor);
     }
 }
