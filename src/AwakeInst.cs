@@ -11,7 +11,7 @@ public class AwakeInst : MonoBehaviour
     /// <summary>
     /// Found lazily in the scene on first use.
     /// </summary>
-    public static AwakeInst Insatnce
+    public static AwakeInst Instance
     {
         get
         {

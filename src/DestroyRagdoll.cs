@@ -9,7 +9,7 @@ public class DestroyRagdoll : MonoBehaviour
    
     void Start()
     {
-        player = AwakeInst.Insatnce.Cars[Global.TrainSelect].transform;
+        player = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
     }
 
     // Update is called once per frame

@@ -8,7 +8,7 @@ public class TrafficMove : MonoBehaviour
     void Start ()
 	{
 
-        goal = AwakeInst.Insatnce.Cars[Global.TrainSelect].transform;
+        goal = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
 		NavMeshAgent agent = GetComponent<NavMeshAgent> ();
 		// Set once at start, so the agent never follows later car movement.
 		agent.destination = goal.position;

@@ -21,7 +21,7 @@ public class pSpawn : MonoBehaviour
     {
         Col = 0; t = 0;
         dst1 = 50; dst2 = 100;
-        trpl = AwakeInst.Insatnce.Cars[Global.TrainSelect].transform;
+        trpl = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
         
         // Hides the marker mesh in play.
         Destroy(GetComponent<MeshRenderer>());
@@ -33,7 +33,7 @@ public class pSpawn : MonoBehaviour
         if (Time.timeScale != 0)
         {
             // Re-read every frame because the selected car can change.
-            trpl = AwakeInst.Insatnce.Cars[Global.TrainSelect].transform;
+            trpl = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
             t -= Time.deltaTime;
             if (t <= 0)
                 t = 0;

@@ -555,7 +555,7 @@ public class tgGame : MonoBehaviour
     }
     public void boostspeed()
     {
-        AwakeInst.Insatnce.Cars[Global.TrainSelect].GetComponent<RCCCarControllerV2>().rigid.velocity += AwakeInst.Insatnce.Cars[Global.TrainSelect].GetComponent<RCCCarControllerV2>().transform.forward * 20;
+        AwakeInst.Instance.Cars[Global.TrainSelect].GetComponent<RCCCarControllerV2>().rigid.velocity += AwakeInst.Instance.Cars[Global.TrainSelect].GetComponent<RCCCarControllerV2>().transform.forward * 20;
     }
     public void buyHP(int cost)
     {
