@@ -44,7 +44,7 @@ public class AICheckpointReached : MonoBehaviour
             transform.position = Targets[(currentCheckpoint + Targets.Length - 1) % Targets.Length].position;
             transform.rotation = Targets[(currentCheckpoint + Targets.Length - 1) % Targets.Length].rotation;
 
-            RG.velocity = new Vector3(0, 0, 0);
+            RG.velocity = Vector3.zero;
         }
     }
 

@@ -537,7 +537,7 @@ public class tgGame : MonoBehaviour
 
 
         // prevent iphone screen dim
-        Screen.sleepTimeout = -1;        
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;        
     }
 
     void Start()
