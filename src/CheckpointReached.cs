@@ -91,9 +91,8 @@ public class CheckpointReached : MonoBehaviour
 
         if (currentMaterials.Length == 3)
         {
-            Material[] mats = GameObject.FindGameObjectWithTag("color").GetComponent<MeshRenderer>().materials;
-            mats[1] = matl[id];
-            GameObject.FindGameObjectWithTag("color").GetComponent<MeshRenderer>().materials = mats;
+            currentMaterials[1] = matl[id];
+            GameObject.FindGameObjectWithTag("color").GetComponent<MeshRenderer>().materials = currentMaterials;
         }
 
         health = 100;

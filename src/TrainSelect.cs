@@ -352,9 +352,8 @@ public class TrainSelect : MonoBehaviour {
             }
             if (mats.Length == 3)
             {
-                Material[] temp = GameObject.FindGameObjectWithTag("color").GetComponent<MeshRenderer>().materials;
-                temp[1] = matl[indexTrain * 3 + i];
-                GameObject.FindGameObjectWithTag("color").GetComponent<MeshRenderer>().materials = temp;
+                mats[1] = matl[indexTrain * 3 + i];
+                GameObject.FindGameObjectWithTag("color").GetComponent<MeshRenderer>().materials = mats;
             }
 
         }
@@ -618,10 +617,9 @@ public class TrainSelect : MonoBehaviour {
         }
         for (int i = 0; i < money.Length; i++)
         {
-            float cost = 0;
             // A saved float level is truncated, so 2.9 counts as 2.
             int mc = (int)PlayerPrefs.GetFloat("Svalue" + Global.TrainSelect + i, 0);
-            cost = cost + mc*250;
+            float cost = mc * 250;
 
             if (cost != 0)
             {
