@@ -8,20 +8,20 @@ public class pSpawn : MonoBehaviour
 {
     public bool on;
     public int Col;
-    Transform trpl;
+    Transform player;
     pSpawns spwns;
     GameObject go;
     float t;
     public float tdelay;
     int ttt;
 
-    float dst1, dst2, dst;
+    float dstMin, dstMax, dst;
     // Use this for initialization
     void Start()
     {
         Col = 0; t = 0;
-        dst1 = 50; dst2 = 100;
-        trpl = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
+        dstMin = 50; dstMax = 100;
+        player = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
         
         // Hides the marker mesh in play.
         Destroy(GetComponent<MeshRenderer>());
@@ -33,7 +33,7 @@ public class pSpawn : MonoBehaviour
         if (Time.timeScale != 0)
         {
             // Re-read every frame because the selected car can change.
-            trpl = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
+            player = AwakeInst.Instance.Cars[Global.TrainSelect].transform;
             t -= Time.deltaTime;
             if (t <= 0)
                 t = 0;
@@ -43,20 +43,20 @@ public class pSpawn : MonoBehaviour
             }
             if (t == 0)
             {
-                dst = (Vector3.Distance(transform.position, trpl.position+trpl.forward*15));
+                dst = (Vector3.Distance(transform.position, player.position+player.forward*15));
                 // 40% chance per eligible frame. Distance is measured to a point 15 units ahead of
                 // the car and must be strictly between 50 and 100.
-                if (pSpawns.Instance.maxCol > pSpawns.Instance.ColFromOthers && Random.Range(0, 100) < 40 && dst >dst1 && dst < dst2)
+                if (pSpawns.Instance.maxCol > pSpawns.Instance.ColFromOthers && Random.Range(0, 100) < 40 && dst >dstMin && dst < dstMax)
                 {
 
-                    float jox = Random.RandomRange(-1.3f, 1.3f);
+                    float offset = Random.RandomRange(-1.3f, 1.3f);
                     // The int overload excludes the max, so goZombies needs at least four entries.
                     int rnd = Random.RandomRange(0, 4);
                     // Set on the prefab before Instantiate so the clone copies it; the int
                     // overload gives 4 to 7.
                     pSpawns.Instance.goZombies[rnd].GetComponent<UnityEngine.NavMeshAgent>().speed = Random.RandomRange(4, 8);
-                    go = Instantiate(pSpawns.Instance.goZombies[rnd], transform.position + new Vector3(jox, 0, jox), Quaternion.identity) as GameObject;
-                    go.transform.LookAt(trpl);
+                    go = Instantiate(pSpawns.Instance.goZombies[rnd], transform.position + new Vector3(offset, 0, offset), Quaternion.identity) as GameObject;
+                    go.transform.LookAt(player);
                     on = false;
                     t = tdelay;
                     Col++;
