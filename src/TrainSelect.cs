@@ -167,12 +167,12 @@ public class TrainSelect : MonoBehaviour {
             {
                 Global.ships[i].boom = PlayerPrefs.GetFloat("Svalue" + i + j, 0);
                 Global.ships[i].damage = PlayerPrefs.GetFloat("Svalue" + i + j, 0);
-                Global.ships[i].range = PlayerPrefs.GetFloat("Svalue" + i + 4, 0);
                 Global.ships[i].bullettime = PlayerPrefs.GetFloat("Svalue" + i + j, 0);
-                Global.ships[i].idcolor[0] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 0, Global.ships[i].idcolor[0]);
-                Global.ships[i].idcolor[1] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 1, Global.ships[i].idcolor[1]);
-                Global.ships[i].idcolor[2] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 2, Global.ships[i].idcolor[2]);
             }
+            Global.ships[i].range = PlayerPrefs.GetFloat("Svalue" + i + 4, 0);
+            Global.ships[i].idcolor[0] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 0, Global.ships[i].idcolor[0]);
+            Global.ships[i].idcolor[1] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 1, Global.ships[i].idcolor[1]);
+            Global.ships[i].idcolor[2] = (int)PlayerPrefs.GetFloat("Svalue" + i + 5 + 2, Global.ships[i].idcolor[2]);
         }
     }
 
